@@ -1,6 +1,51 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 namespace UnityEngine.Networking
 {
+    /// <summary>
+    /// The list the concrete debug lists below derive from; each says how its items are written
+    /// and read.
+    /// </summary>
+    public abstract class DebugSyncList<T> : IEnumerable<T>
+    {
+        private readonly List<T> items = new List<T>();
+
+        public int Count
+        {
+            get { return items.Count; }
+        }
+
+        public T this[int i]
+        {
+            get { return items[i]; }
+        }
+
+        public void Clear()
+        {
+            items.Clear();
+        }
+
+        protected void AddInternal(T item)
+        {
+            items.Add(item);
+        }
+
+        public IEnumerator<T> GetEnumerator()
+        {
+            return items.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
+        protected abstract void SerializeItem(NetworkWriter writer, T item);
+
+        protected abstract T DeserializeItem(NetworkReader reader);
+    }
+
     // Since now a lot of classes are now generic due tot he T type parameter, we create a concrete class for each of these,
     // concrete types are needed to do things like registering pack/unpack methods.
     public sealed class DebugSyncListFloat : DebugSyncList<float>

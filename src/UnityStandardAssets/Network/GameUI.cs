@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using UnityEngine.SceneManagement;
-using UnityEngine.Advertisements;
-using Stores;
 using System.Collections.Generic;
 
 namespace UnityStandardAssets.Network

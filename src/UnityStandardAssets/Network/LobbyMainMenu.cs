@@ -7,7 +7,7 @@ namespace UnityStandardAssets.Network
 {
 	public class LobbyMainMenu : MonoBehaviour 
 	{
-		public LobbyManager lobbyManager;
+		public LNLobbyManager lobbyManager;
 		public LNNetworkDiscovery netDiscover;
 
 		public BaseUI ui;
