@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ScorePanel : MonoBehaviour
+{
+    public void Reset()
+    {
+        gameObject.SetActive(false);
+    }
+}
