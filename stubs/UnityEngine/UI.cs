@@ -24,7 +24,6 @@ namespace UnityEngine.UI
 
     public class Toggle : Behaviour
     {
-        public bool isOn;
     }
 }
 
