@@ -9,7 +9,7 @@ public class GameRule
 {
     public int CardsInGameCount()
     {
-        return 52;
+        return CreateDeck().Count;
     }
 
     public List<Card> CreateDeck()

@@ -37,15 +37,23 @@ public class GamingPlayer : NetworkBehaviour
         {
             return;
         }
-        Transform panel = GlobalGameData.INSTANCE.gameCanvas.mainCardPanel;
-        GameObject cardObject = Instantiate(GlobalGameData.INSTANCE.handCardPrefab, transform.position, Quaternion.identity);
+        GlobalGameData data = GlobalGameData.INSTANCE;
+        card_objects.Add(ShowCard(data.handCardPrefab, data.gameCanvas.mainCardPanel, card));
+        LayoutHand();
+    }
+
+    /// <summary>
+    /// A card object under the panel, coming from this player toward the panel.
+    /// </summary>
+    private GameObject ShowCard(GameObject prefab, Transform panel, Card card)
+    {
+        GameObject cardObject = Instantiate(prefab, transform.position, Quaternion.identity);
         cardObject.transform.SetParent(panel);
         PlayerCard playerCard = cardObject.GetComponent<PlayerCard>();
         playerCard.card = card;
         playerCard.player = this;
         playerCard.homingPos = panel.position;
-        card_objects.Add(cardObject);
-        LayoutHand();
+        return cardObject;
     }
 
     /// <summary>
@@ -106,16 +114,11 @@ public class GamingPlayer : NetworkBehaviour
     private void RpcShowSubmittedCards(Card[] cards)
     {
         GlobalGameData data = GlobalGameData.INSTANCE;
-        Transform panel = data.gameCanvas.submittedCardPanel;
         foreach (Card card in cards)
         {
-            GameObject cardObject = Instantiate(data.submittedCardPrefab, panel.position, Quaternion.identity);
-            cardObject.transform.SetParent(panel);
-            PlayerCard playerCard = cardObject.GetComponent<PlayerCard>();
-            playerCard.card = card;
-            playerCard.card.coverState = Card.OPENED;
-            playerCard.player = this;
-            playerCard.homingPos = panel.position;
+            Card faceUp = card;
+            faceUp.coverState = Card.OPENED;
+            ShowCard(data.submittedCardPrefab, data.gameCanvas.submittedCardPanel, faceUp);
         }
         data.pileChangedTime = Time.time;
     }
