@@ -64,6 +64,8 @@ public class DragLoginCardHandler : MonoBehaviour, IPointerDownHandler, IPointer
             {
                 if (Settings.DEBUG)
                     Debug.Log("Cards missing");
+                DraggedInstance = null;
+                dragging = false;
                 return;
             }
             MagicHand mh = (MagicHand)objs[0];
@@ -73,6 +75,8 @@ public class DragLoginCardHandler : MonoBehaviour, IPointerDownHandler, IPointer
             {
                 if (Settings.DEBUG)
                     Debug.Log("Cards missing");
+                DraggedInstance = null;
+                dragging = false;
                 return;
             }
             PlayerCard pc_against = other_player_card_claimer.gameObject.GetComponent<PlayerCard>();
@@ -124,12 +128,13 @@ public class DragLoginCardHandler : MonoBehaviour, IPointerDownHandler, IPointer
         if (DraggedInstance != null)
         {
             PlayerCard pc = DraggedInstance.gameObject.GetComponent<PlayerCard>();
-            // This undoes the 0.75 lift applied on press.
+            // This undoes the 0.75 lift applied on press, for the start of a drag too.
             if (pc.State == PlayerCard.STATE_TAP_FROM_NORMAL)
             {
                 Vector3 tmp = DraggedInstance.gameObject.transform.position;
                 tmp.y -= y_offset_delta;
                 DraggedInstance.transform.position = tmp;
+                _startPosition.y -= y_offset_delta;
                 pc.SetState(PlayerCard.STATE_NORMAL);
             }
             drag_time = 0;

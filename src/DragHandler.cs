@@ -117,11 +117,13 @@ public class DragHandler : MonoBehaviour, IBeginDragHandler, IDragHandler, IEndD
 
 		if (DraggedInstance != null) {
 			PlayerCard playerCard = DraggedInstance.gameObject.GetComponent<PlayerCard>();
-			// Undoes the lift from OnPointerDown, so a tap raises the card only while it is held.
+			// Undoes the lift from OnPointerDown, so a tap raises the card only while it is held;
+			// the start of a drag is lowered with it.
 			if (playerCard.State == PlayerCard.STATE_TAP_FROM_NORMAL) {
 				var tmp = DraggedInstance.gameObject.transform.position;
 				tmp.y -=  y_offset_delta;
 				DraggedInstance.transform.position = tmp;
+				_startPosition.y -= y_offset_delta;
 				playerCard.SetOutlineEffect (false);
 				playerCard.SetState (PlayerCard.STATE_NORMAL);
 			}

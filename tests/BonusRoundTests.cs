@@ -57,11 +57,17 @@ public class BonusRoundTests : EngineTest
         Assert.Equal(home, card.transform.position);
 
         Scenes.Drag(card.gameObject, 20);
+        Assert.Equal(home, card.transform.position);
         Scenes.Play(1f);
         Assert.Equal(home, card.transform.position);
+
+        Object.DestroyImmediate(magicHand.GetComputerDrawCard());
+        Scenes.Drag(card.gameObject, 100);
         Assert.Equal(5, PlayerCards().Length);
         Assert.False(magicHand.coinDialog.activeSelf);
         Assert.Equal(0, PlayerPrefs.GetInt(Settings.KEY_COIN));
+        EventSystem.PointerDown(PlayerCards()[1].gameObject, new Vector3(640, 200, 0));
+        Assert.Equal(PlayerCard.STATE_TAP_FROM_NORMAL, PlayerCards()[1].State);
     }
 
     [Fact]

@@ -82,7 +82,7 @@ public class TableTests : EngineTest
 
         Scenes.Play(1f);
         Scenes.Drag(other.gameObject, 50);
-        Assert.Equal(home + 0.75f, other.transform.position.y, 3);
+        Assert.Equal(home, other.transform.position.y, 3);
         Scenes.Play(1f);
         Assert.Equal(other.homingPos, other.transform.position);
         Assert.Equal(25, table.host.hand.Count);
