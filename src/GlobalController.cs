@@ -43,8 +43,9 @@ public class GlobalController : MonoBehaviour
         // Runs on every copy's Awake, including copies destroyed just after.
         Settings.Initialize();
 
-        // A copy arriving with a later scene is destroyed, so the first survives across loads.
-        if (_instance == null)
+        // A copy arriving with a later scene is destroyed, so the first survives across loads,
+        // also when INSTANCE found it before this Awake.
+        if (_instance == null || _instance == this)
         {
             _instance = this;
             DontDestroyOnLoad(gameObject);

@@ -27,6 +27,29 @@ public class ScreenTests : EngineTest
         Assert.False(lobby.global.bgMusic.isPlaying);
     }
 
+    class ReadsGlobalControllerOnAwake : MonoBehaviour
+    {
+        public GlobalController found;
+
+        void Awake()
+        {
+            found = GlobalController.INSTANCE;
+        }
+    }
+
+    [Fact]
+    public void GlobalControllerStaysWhenAnotherAwakeReadsItFirst()
+    {
+        var go = new GameObject("GlobalController");
+        go.SetActive(false);
+        ReadsGlobalControllerOnAwake reader = go.AddComponent<ReadsGlobalControllerOnAwake>();
+        GlobalController global = go.AddComponent<GlobalController>();
+        go.SetActive(true);
+        Assert.Same(global, reader.found);
+        Assert.True(global != null);
+        Assert.Same(global, GlobalController.INSTANCE);
+    }
+
     [Fact]
     public void GameUIShowsErrorsSavesTheNameAndLeaves()
     {
