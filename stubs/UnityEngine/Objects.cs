@@ -251,6 +251,11 @@ namespace UnityEngine
             coroutine.Step();
             return coroutine;
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
+        }
     }
 
     public sealed class Transform : Component, IEnumerable
@@ -359,6 +364,8 @@ namespace UnityEngine
                     Call(b, "Update");
             foreach (Coroutine c in due)
             {
+                if (!coroutines.Contains(c))
+                    continue;
                 if (!Running(c.owner))
                     coroutines.Remove(c);
                 else if (Time.time >= c.resumeAt)

@@ -50,15 +50,14 @@ namespace UnityStandardAssets.Network
         {
             lblErrorMsg.text = errorMsg;
             errorPanel.gameObject.SetActive(true);
-            // Every call starts its own timer and none is stopped. If a second error comes 2 s
-            // after the first, the first timer hides the panel after only 2.6 s more.
+            // A new error stops the earlier timer, so each message stays up for its full time.
+            StopAllCoroutines();
             StartCoroutine(HideErrorPanel());
         }
 
         private IEnumerator HideErrorPanel()
         {
-            // The panel stays up for 4.6 s after this call, unless an earlier timer hides it
-            // first.
+            // The panel stays up for 4.6 s after this call.
             yield return new WaitForSeconds(4.6f);
             errorPanel.gameObject.SetActive(false);
         }
