@@ -40,7 +40,7 @@ public class DeckAction : MonoBehaviour {
 		// the path between them; a random tilt of -30 to 30 degrees is added.
 		float rotAngle = Vector3.Angle (sourcePos, toPlayer.transform.position);
 		Quaternion rotateQuaternion = Quaternion.Euler (0,0, rotAngle+Random.Range(-30,30));
-		GameObject copy = Instantiate(instObject, sourcePos, rotateQuaternion) as GameObject;
+		GameObject copy = Instantiate(instObject, sourcePos, rotateQuaternion);
 
 		PassCard passCardAction = copy.GetComponent<PassCard> ();
 		passCardAction.initialize (toPlayer, card);

@@ -16,8 +16,7 @@ public class SyncListCard : SyncListStruct<Card>
     /// </summary>
     public void Randomize()
     {
-        int count = this.Count;
-        for (int i = 0, j = count;i<j;i++) {
+        for (int i = 0, j = Count; i < j; i++) {
             int c = Random.Range(0, j);
             int d = Random.Range(0, j);
             Card temp = this[c];
@@ -29,8 +28,7 @@ public class SyncListCard : SyncListStruct<Card>
     /// Same swap shuffle on a plain list, which is modified in place and returned.
     /// </summary>
     public static List<Card> Randomize(List<Card> rawList) {
-        int count = rawList.Count;
-        for (int i = 0, j = count; i < j; i++)
+        for (int i = 0, j = rawList.Count; i < j; i++)
         {
             int c = Random.Range(0, j);
             int d = Random.Range(0, j);

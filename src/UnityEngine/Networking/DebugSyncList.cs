@@ -73,7 +73,7 @@ namespace UnityEngine.Networking
             // Reads the same layout WriteInstance writes: a 16-bit count, then that many singles.
             ushort num = reader.ReadUInt16();
             var c = new DebugSyncListFloat();
-            for (ushort i = 0; i < num; i = (ushort) (i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 c.AddInternal(reader.ReadSingle());
             }
@@ -89,7 +89,7 @@ namespace UnityEngine.Networking
             // Cleared first, so the list holds exactly the received items instead of having them
             // added to the old ones.
             DebugSyncList.Clear();
-            for (ushort i = 0; i < num; i = (ushort) (i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 DebugSyncList.AddInternal(reader.ReadSingle());
             }
@@ -129,7 +129,7 @@ namespace UnityEngine.Networking
         {
             ushort num = reader.ReadUInt16();
             var c = new DebugSyncListInt();
-            for (ushort i = 0; i < num; i = (ushort) (i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 c.AddInternal((int)reader.ReadPackedUInt32());
             }
@@ -142,7 +142,7 @@ namespace UnityEngine.Networking
             // Cleared before filling, so a second read replaces the contents instead of adding to
             // them.
             DebugSyncList.Clear();
-            for (ushort i = 0; i < num; i = (ushort) (i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 DebugSyncList.AddInternal((int)reader.ReadPackedUInt32());
             }
@@ -178,7 +178,7 @@ namespace UnityEngine.Networking
         {
             ushort num = reader.ReadUInt16();
             var list = new DebugSyncListUInt();
-            for (ushort i = 0; i < num; i = (ushort)(i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 list.AddInternal(reader.ReadPackedUInt32());
             }
@@ -189,7 +189,7 @@ namespace UnityEngine.Networking
         {
             ushort num = reader.ReadUInt16();
             DebugSyncList.Clear();
-            for (ushort i = 0; i < num; i = (ushort) (i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 DebugSyncList.AddInternal(reader.ReadPackedUInt32());
             }
