@@ -83,15 +83,15 @@ namespace UnityEngine.Networking
         /// <summary>
         /// Fills the list the caller passes in, where ReadInstance builds a new one.
         /// </summary>
-        public static void ReadReference(NetworkReader reader, DebugSyncListFloat DebugSyncList)
+        public static void ReadReference(NetworkReader reader, DebugSyncListFloat list)
         {
             ushort num = reader.ReadUInt16();
             // Cleared first, so the list holds exactly the received items instead of having them
             // added to the old ones.
-            DebugSyncList.Clear();
+            list.Clear();
             for (ushort i = 0; i < num; i++)
             {
-                DebugSyncList.AddInternal(reader.ReadSingle());
+                list.AddInternal(reader.ReadSingle());
             }
         }
 
@@ -136,15 +136,15 @@ namespace UnityEngine.Networking
             return c;
         }
 
-        public static void ReadReference(NetworkReader reader, DebugSyncListInt DebugSyncList)
+        public static void ReadReference(NetworkReader reader, DebugSyncListInt list)
         {
             ushort num = reader.ReadUInt16();
             // Cleared before filling, so a second read replaces the contents instead of adding to
             // them.
-            DebugSyncList.Clear();
+            list.Clear();
             for (ushort i = 0; i < num; i++)
             {
-                DebugSyncList.AddInternal((int)reader.ReadPackedUInt32());
+                list.AddInternal((int)reader.ReadPackedUInt32());
             }
         }
 
@@ -185,13 +185,13 @@ namespace UnityEngine.Networking
             return list;
         }
 
-        public static void ReadReference(NetworkReader reader, DebugSyncListUInt DebugSyncList)
+        public static void ReadReference(NetworkReader reader, DebugSyncListUInt list)
         {
             ushort num = reader.ReadUInt16();
-            DebugSyncList.Clear();
+            list.Clear();
             for (ushort i = 0; i < num; i++)
             {
-                DebugSyncList.AddInternal(reader.ReadPackedUInt32());
+                list.AddInternal(reader.ReadPackedUInt32());
             }
         }
 
