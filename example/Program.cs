@@ -1,4 +1,4 @@
-// The start: walks through the jobs once, playing the engine's part, and prints what each shows.
+// Plays once through lobby, table and bonus round, doing the engine's part, and prints what each shows.
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
